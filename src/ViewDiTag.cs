@@ -223,6 +223,7 @@ namespace DataEdit
             // 
             resources.ApplyResources(this.menuItem_DiClose, "menuItem_DiClose");
             this.menuItem_DiClose.Index = 6;
+            this.menuItem_DiClose.Click += new System.EventHandler(this.menuItem_DiClose_Click);
             // 
             // ViewDiTag
             // 
@@ -622,6 +623,11 @@ namespace DataEdit
         private void menuItem_DiConfig_Click(object sender, System.EventArgs e)
         {
             DataEditTools.callDataEditConfigDialog();
+        }
+
+        private void menuItem_DiClose_Click(object sender, System.EventArgs e)
+        {
+            Close();
         }
 
         #region panel1
