@@ -15,7 +15,7 @@ namespace DataEdit
         public AutoLibLocal.TagListStruct[] tagListDi;
         public ComboBox comboTag = new ComboBox();
         public DateTimePicker dateDay = new DateTimePicker();
-        public DataGridView grid = new DataGridView();
+        public DataGridView grid;
         private FlowLayoutPanel panelTop = new FlowLayoutPanel();
         private string startTag;
         private int columns;
@@ -35,6 +35,7 @@ namespace DataEdit
             panelTop.Controls.Add(dateDay);
             if (columns > 0)
             {
+                grid = new DataGridView();
                 grid.Dock = DockStyle.Fill;
                 grid.AllowUserToAddRows = false;
                 grid.ColumnCount = columns;

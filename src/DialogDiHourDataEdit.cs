@@ -8,7 +8,7 @@ namespace DataEdit
         public DialogDiHourDataEdit(string tag) : base(tag, 1)
         {
             Text = "DI Hour Data";
-            ClientSize = new System.Drawing.Size(420, 620);
+            ClientSize = new System.Drawing.Size(560, 620);
         }
     }
 }
