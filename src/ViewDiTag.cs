@@ -238,9 +238,9 @@ namespace DataEdit
             this.ShowInTaskbar = false;
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.SizeChanged += new System.EventHandler(this.ViewDiTag_SizeChanged);
-            this.Closed += new System.EventHandler(this.ViewAiTag_Closed);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ViewAiTag_KeyDown);
-            this.Load += new System.EventHandler(this.ViewAiTag_Load);
+            this.Closed += new System.EventHandler(this.ViewDiTag_Closed);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ViewDiTag_KeyDown);
+            this.Load += new System.EventHandler(this.ViewDiTag_Load);
             this.panel2.ResumeLayout(false);
             this.panel2.PerformLayout();
             this.ResumeLayout(false);
@@ -343,7 +343,7 @@ namespace DataEdit
             list.listItemChanged();
         }
 
-        private void ViewAiTag_Load(object sender, System.EventArgs e)
+        private void ViewDiTag_Load(object sender, System.EventArgs e)
         {
             DataEditTools.editFontChanged += new DataEditTools.OnEventEditFontChanged(OnMainFontChanged);
 
@@ -642,7 +642,7 @@ namespace DataEdit
         }
         #endregion
 
-        private void ViewAiTag_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        private void ViewDiTag_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             switch (e.KeyCode)
             {
@@ -667,7 +667,7 @@ namespace DataEdit
             }
         }
 
-        private void ViewAiTag_Closed(object sender, System.EventArgs e)
+        private void ViewDiTag_Closed(object sender, System.EventArgs e)
         {
             // editFontChanged is reached through the type, not this instance. Without this removal
             // it would keep a reference to the closed form and call into its list. A new delegate
