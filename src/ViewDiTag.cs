@@ -498,21 +498,21 @@ namespace DataEdit
 
             // Only act == 1 counts as active; any other value draws the row in the inactive
             // colour.
-            fColor = (((TagPublicClass)di).act == 1) ? SharedData.colorTotal.TEXT : SharedData.colorTotal.INACTIVE;
+            fColor = (di.act == 1) ? SharedData.colorTotal.TEXT : SharedData.colorTotal.INACTIVE;
             header = (ControlListViewHeader)list.header[0];
             // Text is inset by xGap on each side. With fontX 12, xGap is 3, and an 80 wide column
             // draws 74 wide starting at x+3.
-            DrawClass.WinDrawText(g, x + xGap, y, header.width - (xGap * 2), list.fontY, (i).ToString(), fColor, list.backColor, list.font, header.format);
+            DrawClass.WinDrawText(g, x + xGap, y, header.width - (xGap * 2), list.fontY, i.ToString(), fColor, list.backColor, list.font, header.format);
 
             x += header.width;
             header = (ControlListViewHeader)list.header[1];
-            fColor = (((TagPublicClass)di).act == 1) ? SharedData.colorTotal.TAG : SharedData.colorTotal.INACTIVE;
-            DrawClass.WinDrawText(g, x + xGap, y + 1, header.width - (xGap * 2), list.fontY, ((TagPublicClass)di).tag, fColor, list.backColor, list.font, format);
+            fColor = (di.act == 1) ? SharedData.colorTotal.TAG : SharedData.colorTotal.INACTIVE;
+            DrawClass.WinDrawText(g, x + xGap, y + 1, header.width - (xGap * 2), list.fontY, di.tag, fColor, list.backColor, list.font, format);
 
             x += header.width;
             header = (ControlListViewHeader)list.header[2];
-            fColor = (((TagPublicClass)di).act == 1) ? SharedData.colorTotal.DESCRIPTION : SharedData.colorTotal.INACTIVE;
-            DrawClass.WinDrawText(g, x + xGap, y + 1, header.width - (xGap * 2), list.fontY, ((TagPublicClass)di).description, fColor, list.backColor, list.font, format);
+            fColor = (di.act == 1) ? SharedData.colorTotal.DESCRIPTION : SharedData.colorTotal.INACTIVE;
+            DrawClass.WinDrawText(g, x + xGap, y + 1, header.width - (xGap * 2), list.fontY, di.description, fColor, list.backColor, list.font, format);
 
             // The data, alarm, Out and hand input columns below reuse fColor from the description
             // column, so they share its active or inactive colour.
@@ -561,7 +561,7 @@ namespace DataEdit
                 return;
 
             y = list.headHeight;
-            nXGap = (int)((list.fontX) * 0.25);
+            nXGap = (int)(list.fontX * 0.25);
 
             // One row past the page is included so a partly visible last line is still painted.
             // For example, startPos 10 and pageLineCount 20 give rows 10 to 30, cut back to 25
