@@ -384,10 +384,10 @@ namespace DataEdit
             TagDiClass di = getSelectedDiTagClass();
             if (di == null) return;
             
-            DialogDiTextSaveLoad a = new DialogDiTextSaveLoad(di.tag);
+            DialogDiTextSaveLoad dialog = new DialogDiTextSaveLoad(di.tag);
             // The dialog gets the same array instance this view shows, not a fresh list.
-            a.tagListDi = tagListDi;
-            a.ShowDialog();
+            dialog.tagListDi = tagListDi;
+            dialog.ShowDialog();
         }
 
         private void callDiMinDataEditDialog()
@@ -395,18 +395,18 @@ namespace DataEdit
             TagDiClass di = getSelectedDiTagClass();
             if (di == null) return;
 
-            DialogDiMinDataEdit a = new DialogDiMinDataEdit(di.tag);
-            a.tagListDi = tagListDi;
-            a.ShowDialog();
+            DialogDiMinDataEdit dialog = new DialogDiMinDataEdit(di.tag);
+            dialog.tagListDi = tagListDi;
+            dialog.ShowDialog();
         }
         private void callDiHourDataEditDialog()
         {
             TagDiClass di = getSelectedDiTagClass();
             if (di == null) return;
 
-            DialogDiHourDataEdit a = new DialogDiHourDataEdit(di.tag);
-            a.tagListDi = tagListDi;
-            a.ShowDialog();
+            DialogDiHourDataEdit dialog = new DialogDiHourDataEdit(di.tag);
+            dialog.tagListDi = tagListDi;
+            dialog.ShowDialog();
         }
 
         private void setDefaultEditMode()
@@ -543,7 +543,7 @@ namespace DataEdit
 
         private void DrawData(Graphics g, Rectangle r)
         {
-            int k, x, y, nXGap, nLastEtcIndex;
+            int k, x, y, nXGap, nEndIndex;
             TagDiClass di;
 
             // The whole invalid area lies in the header strip, so there are no data rows to paint.
@@ -566,11 +566,11 @@ namespace DataEdit
             // One row past the page is included so a partly visible last line is still painted.
             // For example, startPos 10 and pageLineCount 20 give rows 10 to 30, cut back to 25
             // when listHap is 25.
-            nLastEtcIndex = list.pageLineCount + list.startPos + 1;
-            if (nLastEtcIndex > list.listHap)
-                nLastEtcIndex = list.listHap;
+            nEndIndex = list.pageLineCount + list.startPos + 1;
+            if (nEndIndex > list.listHap)
+                nEndIndex = list.listHap;
 
-            for (k = list.startPos; k < nLastEtcIndex; k++)
+            for (k = list.startPos; k < nEndIndex; k++)
             {
                 if (y > r.Bottom)
                     return;
@@ -679,7 +679,7 @@ namespace DataEdit
             list.paintMessage -= new ControlListView.OnEventPaintMessage(this.onPaintMessage);
 
             ControlListViewHeader header;
-            bool whetherWidthChanged = false;
+            bool bWidthChanged = false;
             // Widths are saved only when at least one header was resized, which avoids rewriting
             // the config on every close.
             for (int i = 0; i < list.header.Count; i++)
@@ -689,10 +689,10 @@ namespace DataEdit
                     continue;
 
                 headWidth[i] = header.width;
-                whetherWidthChanged = true;
+                bWidthChanged = true;
             }
 
-            if(whetherWidthChanged)
+            if(bWidthChanged)
                 TotalConfig.AutoBaseListCtrlConfigSave(ref headWidth, "DataEdit", "ViewDiTag");
         }
 
