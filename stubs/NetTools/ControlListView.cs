@@ -157,7 +157,7 @@ namespace NetTools
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);
-            move(currPos - e.Delta / 120);
+            move(currPos - e.Delta / SystemInformation.MouseWheelScrollDelta);
         }
 
         protected override bool IsInputKey(Keys keyData)
